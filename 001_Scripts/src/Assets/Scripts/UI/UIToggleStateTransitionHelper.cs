@@ -1,0 +1,87 @@
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
+
+public class UIToggleStateTransitionHelper : UIStateTransitionHelper
+{
+    private Toggle _targetToggle;
+
+    private bool _isOn;
+
+    protected virtual void Awake()
+    {
+        base.Awake();
+        if (_target == null)
+        {
+            return;
+        }
+        _targetToggle = (Toggle)_target;
+    }
+
+    protected override void OnEnable()
+    {
+        base.OnEnable();
+        _targetToggle.onValueChanged.AddListener(OnToggleChanged);
+
+        if (_targetToggle.isOn)
+        {
+            _currentColor = _pressedColor;
+            UpdateGraphicsColor(_currentColor);
+            if (!_hasShadowOutline)
+            {
+                return;
+            }
+            _currentShadowOutlineColor = _pressedShadowOutlineColor;
+            UpdateShadowOutlineColor(_currentShadowOutlineColor);
+        }
+    }
+
+    private void OnDisable()
+    {
+        _targetToggle.onValueChanged.RemoveListener(OnToggleChanged);
+    }
+
+    private void OnToggleChanged(bool isOn_)
+    {
+        if (!_isInteractable)
+        {
+            return;
+        }
+        _currentColor = isOn_ ? _pressedColor : _normalColor;
+        UpdateGraphicsColor(_currentColor);
+        if (!_hasShadowOutline)
+        {
+            return;
+        }
+        _currentShadowOutlineColor = isOn_ ? _pressedShadowOutlineColor : _normalShadowOutlineColor;
+        UpdateShadowOutlineColor(_currentShadowOutlineColor);
+    }
+
+    public override void OnPointerEnter(PointerEventData eventData_)
+    {
+        if (_targetToggle.isOn)
+        {
+            return;
+        }
+        base.OnPointerEnter(eventData_);
+    }
+
+    public override void OnPointerUp(PointerEventData eventData_)
+    {
+        if (_targetToggle.isOn)
+        {
+            return;
+        }
+        base.OnPointerUp(eventData_);
+    }
+
+    public override void OnPointerExit(PointerEventData eventData_)
+    {
+        if (_targetToggle.isOn)
+        {
+            return;
+        }
+        base.OnPointerExit(eventData_);
+    }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class GuessSpinningNumberDifficultyEnum : MonoBehaviour
+{
+    public GuessSpinningNumberManager.GuessSpinningNumberDifficulty value;
+}
