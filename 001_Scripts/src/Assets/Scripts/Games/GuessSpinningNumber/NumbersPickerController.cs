@@ -105,7 +105,7 @@ public class NumbersPickerController : MonoBehaviour
 		return Color.white;
 	}
 
-	public void ResetAllNumbersStatus(bool isActive_)
+	public void ResetAllNumbersStatus(bool isActive_ = true)
 	{
 		foreach (NumberPicker numberPicker in _numberPickerList)
 		{
