@@ -334,7 +334,7 @@ namespace UnityEngine
     /// </summary>
     public struct LayerMask
     {
-        private static readonly string[] BUILTIN_LAYERS = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI" };
+        private static readonly string[] BUILTIN_LAYERS = { "Default", "TransparentFX", "Ignore Raycast", null, "Water", "UI" };
 
         public static int NameToLayer(string layerName_)
         {

@@ -406,6 +406,14 @@ namespace UnityEngine
                 if (coroutine_._stack.Count == 0)
                 {
                     coroutine_._done = true;
+                    foreach (Coroutine waiting in _coroutines.ToArray())
+                    {
+                        if (waiting._waitFor == coroutine_ && !waiting._done)
+                        {
+                            waiting._waitFor = null;
+                            Step(waiting);
+                        }
+                    }
                     return;
                 }
                 IEnumerator top = coroutine_._stack.Peek();

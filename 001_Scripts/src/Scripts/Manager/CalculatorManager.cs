@@ -238,11 +238,11 @@ public class CalculatorManager : BaseManager
         _btnMinus = CreateMinusButton(betType);
         _currentMinusButtonDict.Add(betType, _btnMinus);
 
-        betType = BetType.Corner;
+        betType = BetType.Street;
         _btnMinus = CreateMinusButton(betType);
         _currentMinusButtonDict.Add(betType, _btnMinus);
 
-        betType = BetType.Street;
+        betType = BetType.Corner;
         _btnMinus = CreateMinusButton(betType);
         _currentMinusButtonDict.Add(betType, _btnMinus);
 

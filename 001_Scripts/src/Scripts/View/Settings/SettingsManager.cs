@@ -41,6 +41,11 @@ public class SettingsManager : BaseManager
     {
         base.BackToPreviousPageHandler(pageID_);
 
+        if (pageID_ == (int)_state)
+        {
+            BackToPreviousPage();
+            return;
+        }
         ChangeState((SettingsState)pageID_);
     }
 
