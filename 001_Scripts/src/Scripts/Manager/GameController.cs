@@ -133,12 +133,6 @@ public class GameController : MonoBehaviourSingleton<GameController>
     private void SetupSceneTransition()
     {
         GameObject sceneTransitionPrefab = Resources.Load<GameObject>(ConfigManager.RESOURCES_PATH_PREFAB_SCENE_TRANSITION);
-        if (sceneTransitionPrefab == null)
-        {
-            LogError("Scene transition not found: {0}", ConfigManager.RESOURCES_PATH_PREFAB_SCENE_TRANSITION);
-            return;
-        }
-
         GameObject sceneTransitionGO = Instantiate(sceneTransitionPrefab);
         _sceneTransitionController = sceneTransitionGO.GetComponent<SceneTransitionController>();
         _sceneTransitionController.SetLoadingScene(ConfigManager.SCENE_LOADING);
@@ -161,13 +155,7 @@ public class GameController : MonoBehaviourSingleton<GameController>
 
     public void PlaySFX(SoundName soundName_, float volume_ = 1)
     {
-        AudioClip audioClip = LoadSound(soundName_);
-        if (audioClip == null)
-        {
-            return;
-        }
-
-        _audioEffectsPlayer.PlayOneShot(audioClip, volume_);
+        _audioEffectsPlayer.PlayOneShot(LoadSound(soundName_), volume_);
     }
 
     /// <summary>
@@ -226,14 +214,7 @@ public class GameController : MonoBehaviourSingleton<GameController>
 
     private AudioClip LoadSound(SoundName soundName_)
     {
-        int index = (int)soundName_;
-        if (index < 0 || index >= SOUND_PATHS.Length)
-        {
-            LogError("Sound not found: {0}", soundName_);
-            return null;
-        }
-
-        return Resources.Load<AudioClip>(SOUND_PATHS[index]);
+        return Resources.Load<AudioClip>(SOUND_PATHS[(int)soundName_]);
     }
 
     private void KillSFXFadeTweens()
@@ -292,14 +273,7 @@ public class GameController : MonoBehaviourSingleton<GameController>
 
     public void OpenScene(string sceneName_)
     {
-        if (_sceneTransitionController != null)
-        {
-            _sceneTransitionController.OpenScene(sceneName_);
-        }
-        else
-        {
-            SceneManager.LoadScene(sceneName_);
-        }
+        _sceneTransitionController.OpenScene(sceneName_);
     }
 
     /// <summary>
