@@ -138,11 +138,6 @@ namespace UnityEngine
             Runtime.StopCoroutines(this, methodName_);
         }
 
-        public void StopAllCoroutines()
-        {
-            Runtime.StopCoroutines(this, null);
-        }
-
         #endregion
 
         #region Invoke

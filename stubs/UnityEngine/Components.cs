@@ -14,7 +14,6 @@ namespace UnityEngine
         public float pitch = 1;
         public bool loop;
         public bool mute;
-        public bool playOnAwake = true;
 
         public bool isPlaying { get; private set; }
 
@@ -75,7 +74,6 @@ namespace UnityEngine
     {
         public float alpha = 1;
         public bool interactable = true;
-        public bool blocksRaycasts = true;
     }
 
     /// <summary>

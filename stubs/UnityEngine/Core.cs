@@ -94,9 +94,7 @@ namespace UnityEngine
     public enum KeyCode
     {
         None = 0,
-        Return = 13,
-        Escape = 27,
-        Space = 32
+        Escape = 27
     }
 
     #endregion
@@ -157,11 +155,6 @@ namespace UnityEngine
         {
             Values["s\t" + key_] = value_;
             Save();
-        }
-
-        public static bool HasKey(string key_)
-        {
-            return Values.ContainsKey("i\t" + key_) || Values.ContainsKey("s\t" + key_);
         }
 
         public static void DeleteAll()

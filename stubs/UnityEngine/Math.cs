@@ -27,8 +27,6 @@ namespace UnityEngine
         public static Vector2 up { get { return new Vector2(0, 1); } }
         public static Vector2 right { get { return new Vector2(1, 0); } }
 
-        public float magnitude { get { return (float)Math.Sqrt(x * x + y * y); } }
-
         public static Vector2 Lerp(Vector2 a_, Vector2 b_, float t_)
         {
             return LerpUnclamped(a_, b_, Mathf.Clamp01(t_));
@@ -249,10 +247,8 @@ namespace UnityEngine
         public static float Floor(float f_) { return (float)Math.Floor(f_); }
         public static int FloorToInt(float f_) { return (int)Math.Floor(f_); }
         public static int RoundToInt(float f_) { return (int)Math.Round(f_, MidpointRounding.ToEven); }
-        public static float Sqrt(float f_) { return (float)Math.Sqrt(f_); }
         public static float Sin(float f_) { return (float)Math.Sin(f_); }
         public static float Cos(float f_) { return (float)Math.Cos(f_); }
-        public static float Pow(float f_, float p_) { return (float)Math.Pow(f_, p_); }
         public static float Atan2(float y_, float x_) { return (float)Math.Atan2(y_, x_); }
 
         public static float Clamp(float value_, float min_, float max_)
@@ -263,11 +259,6 @@ namespace UnityEngine
         public static float Clamp01(float value_)
         {
             return Clamp(value_, 0, 1);
-        }
-
-        public static float Lerp(float a_, float b_, float t_)
-        {
-            return a_ + (b_ - a_) * Clamp01(t_);
         }
 
         public static float LerpUnclamped(float a_, float b_, float t_)

@@ -15,8 +15,6 @@ namespace UnityEngine.SceneManagement
 
         public string name { get; private set; }
 
-        public int buildIndex { get { return Runtime._sceneNames.IndexOf(name); } }
-
         public GameObject[] GetRootGameObjects()
         {
             return Runtime.SceneRoots().ToArray();

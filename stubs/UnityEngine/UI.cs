@@ -26,8 +26,6 @@ namespace UnityEngine.UI
     {
         [SerializeField] private Color _color = Color.white;
 
-        public bool raycastTarget = true;
-
         public virtual Color color
         {
             get { return _color; }
