@@ -144,6 +144,18 @@ public static class Build
         return script;
     }
 
+    /// <summary>
+    /// Puts the objects of the fields under the holder of the holder field, as the scene nests them.
+    /// </summary>
+    public static void MoveInto(Component target_, string holder_, params string[] fields_)
+    {
+        Transform holder = Get<GameObject>(target_, holder_).transform;
+        foreach (string field in fields_)
+        {
+            Get<Component>(target_, field).transform.SetParent(holder, false);
+        }
+    }
+
     private static FieldInfo FindField(Type type_, string field_)
     {
         for (Type type = type_; type != null; type = type.BaseType)

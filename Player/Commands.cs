@@ -268,7 +268,7 @@ public static class Commands
     }
 
     /// <summary>
-    /// What the object shows: text, toggle on/off, not interactable, alpha or fill below 1, z rotation.
+    /// What the object shows: text, toggle on/off, button, not interactable, alpha or fill below 1, z rotation.
     /// </summary>
     public static string Describe(GameObject gameObject_)
     {
@@ -287,6 +287,10 @@ public static class Commands
         if (toggle != null)
         {
             details.Add(toggle.isOn ? "on" : "off");
+        }
+        if (gameObject_.GetComponent<Button>() != null)
+        {
+            details.Add("button");
         }
         Selectable selectable = gameObject_.GetComponent<Selectable>();
         if (selectable != null && !selectable.IsInteractable())

@@ -164,8 +164,11 @@ public class MenuTests
             run.Run("click toggleGameTab");
             Assert.Null(run.Find("generalContent"));
             Assert.NotNull(run.Find("gameContent"));
+            Assert.Null(run.Find("toggleAudioSound"));
             run.Run("click toggleGameTab");
             Assert.NotNull(run.Find("gameContent"));
+            run.Run("click toggleGeneralTab");
+            Assert.Null(run.Find("gameContent"));
 
             Assert.True(IsOn(run, "toggleAudioSound"));
             run.Run("click toggleAudioSound");

@@ -86,6 +86,7 @@ public static class MenuScenes
         SettingsManager manager = canvas.AddComponent<SettingsManager>();
         manager.headerController = Header.Create(canvas.transform, "mainMenu_settings");
         Build.Fill(manager);
+        Build.MoveInto(manager, "_generalContent", "_toggleAudioSound");
 
         ToggleGroup tabs = canvas.AddComponent<ToggleGroup>();
         Toggle generalTab = Build.Get<Toggle>(manager, "_toggleGeneralTab");

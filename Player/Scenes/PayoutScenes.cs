@@ -46,8 +46,8 @@ public static class PayoutScenes
         SetShared(manager);
         Build.Fill(manager);
 
-        MoveInto(manager, "_prepareGameHolder", "_txtGameInstructionsTitle", "_txtGameInstructionsContent", "_btnStartGame");
-        MoveInto(manager, "_answerQuestionsHolder", "_payoutTagHolder", "_txtCountDownTimer", "_txtQuestion", "_txtAnswer",
+        Build.MoveInto(manager, "_prepareGameHolder", "_txtGameInstructionsTitle", "_txtGameInstructionsContent", "_btnStartGame");
+        Build.MoveInto(manager, "_answerQuestionsHolder", "_payoutTagHolder", "_txtCountDownTimer", "_txtQuestion", "_txtAnswer",
             "_inputFieldPlayerAnswer", "_btnSubmit", "_btnNextQuestion");
     }
 
@@ -60,8 +60,8 @@ public static class PayoutScenes
         Build.Set(manager, "_minusButtonPrefab", _minusButtonPrefab);
         Build.Fill(manager);
 
-        MoveInto(manager, "_prepareGameHolder", "_btnStartGame");
-        MoveInto(manager, "_calculatorHolder", "_payoutTagHolder", "_minusButtonHolder", "_txtTotalAmount", "_btnClearAllAnswer");
+        Build.MoveInto(manager, "_prepareGameHolder", "_btnStartGame");
+        Build.MoveInto(manager, "_calculatorHolder", "_payoutTagHolder", "_minusButtonHolder", "_txtTotalAmount", "_btnClearAllAnswer");
     }
 
     /// <summary>
@@ -71,18 +71,6 @@ public static class PayoutScenes
     {
         Build.Set(manager_, "_payoutTagPrefab", _payoutTagPrefab);
         Build.Set(manager_, "_payoutGuideImageList", new List<Sprite>(_payoutGuideImageList));
-    }
-
-    /// <summary>
-    /// Puts the objects of the fields under the holder of the holder field, as the scene nests them.
-    /// </summary>
-    private static void MoveInto(BaseManager manager_, string holder_, params string[] fields_)
-    {
-        Transform holder = Build.Get<GameObject>(manager_, holder_).transform;
-        foreach (string field in fields_)
-        {
-            Build.Get<Component>(manager_, field).transform.SetParent(holder, false);
-        }
     }
 
     #endregion
