@@ -139,6 +139,8 @@ public class PredictNumberTests
             Assert.Equal("Guru", run.Text("txtDifficultyStatusValue"));
             Spin(run);
             Assert.Single(run.Find("numbersTag").GetComponentsInChildren<NumberTag>());
+            // The lose round dimmed the picked and the empty tags; a new round shows them all again
+            Assert.All(run.Find("numbersTag").GetComponentsInChildren<Text>(true), text_ => Assert.Equal(1f, text_.canvasRenderer.GetAlpha()));
         }
     }
 

@@ -141,6 +141,13 @@ public class UiControlsTests
             Assert.Equal(Color.yellow, toggleImage.color);
             run.Run("click tgRed");
             Assert.Equal(Color.red, toggleImage.color);
+            // Turned off from code while not interactable, it shows off once interactable again
+            toggle.interactable = false;
+            run.Run("wait 0");
+            toggle.isOn = false;
+            toggle.interactable = true;
+            run.Run("wait 0");
+            Assert.Equal(Color.white, toggleImage.color);
         }
     }
 

@@ -44,17 +44,17 @@ public class UIToggleStateTransitionHelper : UIStateTransitionHelper
 
     private void OnToggleChanged(bool isOn_)
     {
+        _currentColor = isOn_ ? _pressedColor : _normalColor;
+        _currentShadowOutlineColor = isOn_ ? _pressedShadowOutlineColor : _normalShadowOutlineColor;
         if (!_isInteractable)
         {
             return;
         }
-        _currentColor = isOn_ ? _pressedColor : _normalColor;
         UpdateGraphicsColor(_currentColor);
         if (!_hasShadowOutline)
         {
             return;
         }
-        _currentShadowOutlineColor = isOn_ ? _pressedShadowOutlineColor : _normalShadowOutlineColor;
         UpdateShadowOutlineColor(_currentShadowOutlineColor);
     }
 

@@ -134,6 +134,8 @@ public class NumberTag : MonoBehaviour
 
 	public bool ResetNumber()
 	{
+		SetTextAlpha(1f);
+
 		if (Number >= 0)
 		{
 			Number = -1;
