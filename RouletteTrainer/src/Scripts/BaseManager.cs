@@ -75,7 +75,7 @@ public class BaseManager : MonoBehaviour
 	{
 		if (!GameController.Instance.AudioMusicPlayer.isPlaying)
 		{
-			AudioClip backgroundMusic = Resources.Load("Audio/music_background") as AudioClip;
+			AudioClip backgroundMusic = Resources.Load(ConfigManager.RESOURCES_PATH_AUDIO_BACKGROUND_MUSIC) as AudioClip;
 			GameController.Instance.AudioMusicPlayer.volume = 1;
 			GameController.Instance.PlayMusic(backgroundMusic);
 		}
@@ -115,7 +115,7 @@ public class BaseManager : MonoBehaviour
 
 	public virtual void BackToMenu()
 	{
-		GameController.Instance.OpenScene("MainMenu");
+		GameController.Instance.OpenScene(ConfigManager.SCENE_MAIN_MENU);
 	}
 
 	protected virtual void BackToPreviousPageHandler(int pageID_)
@@ -129,7 +129,7 @@ public class BaseManager : MonoBehaviour
 
 	protected virtual void EndMenuTimeSpend()
 	{
-		if (SceneManager.GetActiveScene().name == "Splash")
+		if (SceneManager.GetActiveScene().name == ConfigManager.SCENE_SPLASH)
 		{
 			return;
 		}

@@ -291,7 +291,7 @@ public class PayoutTrainingManager : BaseManager
 		for (int i = 0; i < optionMin; i++)
 		{
 			int optionIndex = UnityEngine.Random.Range(0, availableBetTypeList.Count);
-			int quantity = UnityEngine.Random.Range(quantityMin, 6);
+			int quantity = UnityEngine.Random.Range(quantityMin, ConfigManager.PAYOUT_MAX_QUANTITY + 1);
 			BetType option = availableBetTypeList[optionIndex];
 
 			_currentPayoutQuantityQuestionDict[option] = quantity;
@@ -331,7 +331,7 @@ public class PayoutTrainingManager : BaseManager
 
 	private void StartCountDownAnswerQuestionTimer()
 	{
-		_countDownTimer = 20;
+		_countDownTimer = ConfigManager.PAYOUT_TRAINING_ANSWER_QUESTION_DURATION;
 		SetCountDownTimerText(_countDownTimer.ToString());
 		InvokeRepeating("CountDownAnswerQuestionTimer", 1, 1);
 	}
@@ -389,14 +389,14 @@ public class PayoutTrainingManager : BaseManager
 		SetAnswerText(totalAmountAnswerMessage);
 
 		CancelInvoke("PlayTimeUpSFX");
-		InvokeRepeating("PlayTimeUpSFX", 0, 0.2f);
+		InvokeRepeating("PlayTimeUpSFX", 0, ConfigManager.INTERVAL_PLAY_TIMEUP_SFX);
 	}
 
 	private void PlayTimeUpSFX()
 	{
 		_playTimeupSFXCounter++;
 
-		if (_playTimeupSFXCounter <= 3)
+		if (_playTimeupSFXCounter <= ConfigManager.NUMBER_OF_PLAY_TIMEUP_SFX)
 		{
 			GameController.Instance.PlaySFX(SoundName.SFX_BEEP, 1);
 		}

@@ -58,7 +58,7 @@ public class SceneTransitionController : MonoBehaviour
     private void ScreenOffTween(Action onCompleted_)
     {
         _canvasGroup.alpha = 0;
-        var tween = DOTween.To(() => _canvasGroup.alpha, x => _canvasGroup.alpha = x, 1, 0.5f).SetEase(Ease.OutExpo);
+        var tween = DOTween.To(() => _canvasGroup.alpha, x => _canvasGroup.alpha = x, 1, ConfigManager.SCENE_TRANSITION_DURATION).SetEase(Ease.OutExpo);
         if (onCompleted_ != null)
         {
             tween.OnComplete(() => { onCompleted_(); });
@@ -69,7 +69,7 @@ public class SceneTransitionController : MonoBehaviour
     private void ScreenOnTween(Action onCompleted_ = null)
     {
         _canvasGroup.alpha = 1;
-        var tween = DOTween.To(() => _canvasGroup.alpha, x => _canvasGroup.alpha = x, 0, 0.5f).SetEase(Ease.OutExpo);
+        var tween = DOTween.To(() => _canvasGroup.alpha, x => _canvasGroup.alpha = x, 0, ConfigManager.SCENE_TRANSITION_DURATION).SetEase(Ease.OutExpo);
         if (onCompleted_ != null)
         {
             tween.OnComplete(() => { onCompleted_(); });

@@ -26,7 +26,7 @@ public class SplashManager : BaseManager
 
 	protected override void InitializeViews()
 	{
-		AudioClip backgroundMusic = Resources.Load<AudioClip>("Audio/sfx_wheel_spinning");
+		AudioClip backgroundMusic = Resources.Load<AudioClip>(ConfigManager.RESOURCES_PATH_AUDIO_SPLASH_MUSIC);
 		GameController.Instance.AudioMusicPlayer.volume = 0;
 		GameController.Instance.PlayMusic(backgroundMusic);
 
@@ -51,6 +51,6 @@ public class SplashManager : BaseManager
 	private void OnScreenTransitionCompleted()
 	{
 		GameController.Instance.StopMusic();
-		GameController.Instance.OpenScene("MainMenu");
+		GameController.Instance.OpenScene(ConfigManager.SCENE_MAIN_MENU);
 	}
 }

@@ -128,12 +128,12 @@ public class NumberMemoryManager : BaseManager
     private void TurnRouletteWheelToTargetNumber()
     {
         float wheelAngle = _currentAnswerNumberIndex * (360f / 37);
-        float rotationAngle = 360 * 2;
+        float rotationAngle = ConfigManager.FULL_SPIN_ANGLE * ConfigManager.NUMBER_MEMORY_NUMBER_OF_WHEEL_SPIN_ROUNDS;
         Vector3 rotateDirection = (_spinWheelDirectionClockwise ? Vector3.back : Vector3.forward) * (wheelAngle + rotationAngle);
 
         SetVisibleQuestionMark(false);
         _rectTransformRoulette
-            .DOLocalRotate(rotateDirection, 3f, RotateMode.FastBeyond360)
+            .DOLocalRotate(rotateDirection, ConfigManager.NUMBER_MEMORY_WHEEL_SPIN_DURATION, RotateMode.FastBeyond360)
             .SetEase(Ease.InOutQuint)
             .OnStart(OnRouletteSpinning)
             .OnComplete(OnRouletteSpinned);

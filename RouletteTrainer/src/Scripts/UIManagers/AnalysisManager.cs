@@ -144,9 +144,9 @@ public class AnalysisManager : BaseManager
 
 	private void ClearPoolObjects()
 	{
-		MonoBehaviourSingleton<GameController>.Instance.ObjectPoolManager.RemovePooledObjectsByID(0);
-		MonoBehaviourSingleton<GameController>.Instance.ObjectPoolManager.RemovePooledObjectsByID(1);
-		MonoBehaviourSingleton<GameController>.Instance.ObjectPoolManager.RemovePooledObjectsByID(2);
+		MonoBehaviourSingleton<GameController>.Instance.ObjectPoolManager.RemovePooledObjectsByID((int)PrefabKey.CHIP);
+		MonoBehaviourSingleton<GameController>.Instance.ObjectPoolManager.RemovePooledObjectsByID((int)PrefabKey.ROULETTE_CUTOFF);
+		MonoBehaviourSingleton<GameController>.Instance.ObjectPoolManager.RemovePooledObjectsByID((int)PrefabKey.ANALYSIS_ITEM);
 	}
 
 	#endregion
@@ -252,7 +252,7 @@ public class AnalysisManager : BaseManager
 			count += numberOfSegmentList_[i];
 			var rouletteNumber = numberList_[count - 1];
 			var index = ROULETTE_WHEEL_NUMBER_LIST.IndexOf(rouletteNumber);
-			var angle = index * 9.72973f + 4.864865f;
+			var angle = index * ConfigManager.ROULETTE_SECTION_ANGLE + 4.864865f;
 			var newRouletteCutoffGO = MonoBehaviourSingleton<GameController>.Instance.ObjectPoolManager.GetObjectByID((int)PrefabKey.ROULETTE_CUTOFF);
 			newRouletteCutoffGO.transform.SetParent(_rouletteWheelCutoffHolder.transform, false);
 			newRouletteCutoffGO.transform.localEulerAngles = Vector3.forward * angle;

@@ -39,7 +39,7 @@ public abstract class PopupBase : MonoBehaviour, IPopup
 	{
 		transform.localScale = Vector3.zero;
 
-		transform.DOScale(1.0f, 0.3f)
+		transform.DOScale(1.0f, ConfigManager.POPUP_SETTINGS_ANIMATION_DURATION)
 			.SetEase(Ease.OutExpo)
 			.OnStart(() => 
 			{
@@ -59,7 +59,7 @@ public abstract class PopupBase : MonoBehaviour, IPopup
 	{
 		transform.localScale = Vector3.one;
 
-		transform.DOScale(0f, 0.3f)
+		transform.DOScale(0f, ConfigManager.POPUP_SETTINGS_ANIMATION_DURATION)
 			.SetEase(Ease.InExpo)
 			.OnComplete(() =>
 			{

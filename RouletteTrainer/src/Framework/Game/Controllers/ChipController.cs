@@ -32,6 +32,6 @@ public class ChipController : MonoBehaviour
     public void Remove()
     {
         ObjectPoolManager poolManager = MonoBehaviourSingleton<GameController>.Instance.ObjectPoolManager;
-        poolManager.DestroyObjectByID (0, gameObject);
+        poolManager.DestroyObjectByID ((int)PrefabKey.CHIP, gameObject);
     }
 }

@@ -73,7 +73,7 @@ public class SettingsManager : BaseManager
         _gameContent.SetActive(_toggleGameTab.isOn);
 
         // Default
-        _toggleAudioSound.isOn = PlayerPrefs.GetInt("audio_sound", 1) == 1;
+        _toggleAudioSound.isOn = PlayerPrefs.GetInt(ConfigManager.PLAYER_PREFS_AUDIO_SOUND, 1) == 1;
     }
 
     public override void GoToNextPage(int pageID_)
@@ -134,7 +134,7 @@ public class SettingsManager : BaseManager
 
     private void OnAudioSound(bool isOn_)
     {
-        PlayerPrefs.SetInt("audio_sound", isOn_ ? 1 : 0);
+        PlayerPrefs.SetInt(ConfigManager.PLAYER_PREFS_AUDIO_SOUND, isOn_ ? 1 : 0);
         GameController.Instance.MuteSound(!isOn_);
     }
     #endregion

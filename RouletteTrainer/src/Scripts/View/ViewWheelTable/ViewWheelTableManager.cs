@@ -162,8 +162,8 @@ public class ViewWheelTableManager : BaseManager
     private void UpdateNumbersPlotController(int numberIndex_, int numberOfSegment_)
     {
         int[] numberList = GetNumberList(numberIndex_, numberOfSegment_);
-        _numbersPlotController.ResetAllNumbersPlotAlpha(0.9f);
-        _numbersPlotController.ResetSideBetsPlotAlpha(0.7f);
+        _numbersPlotController.ResetAllNumbersPlotAlpha(ConfigManager.NUMBER_PLOT_GRAY_OUT_ALPHA);
+        _numbersPlotController.ResetSideBetsPlotAlpha(ConfigManager.SIDE_BETS_PLOT_GRAY_OUT_ALPHA);
         _numbersPlotController.SetNumbersPlotAlpha(numberList, 0f);
     }
 
@@ -207,8 +207,8 @@ public class ViewWheelTableManager : BaseManager
 
     private void SetSegmentAngleByRouletteNumber(int number_)
     {
-        _imgSegment.rectTransform.eulerAngles = Vector3.forward * (number_ * 9.72973f + _offsetAngle);
-        _imgWheel.rectTransform.localEulerAngles = Vector3.back * (number_ * 9.72973f + _offsetAngle);
+        _imgSegment.rectTransform.eulerAngles = Vector3.forward * (number_ * ConfigManager.ROULETTE_SECTION_ANGLE + _offsetAngle);
+        _imgWheel.rectTransform.localEulerAngles = Vector3.back * (number_ * ConfigManager.ROULETTE_SECTION_ANGLE + _offsetAngle);
     }
 
     private void SetSegmentArcAngle(int number_)
@@ -243,7 +243,7 @@ public class ViewWheelTableManager : BaseManager
     {
         _endPosition = GetLocalPointInRectangle(_imgSegment.rectTransform, Input.mousePosition);
         float angle = GetAngleBetweenTwoPoint(_startPosition, _endPosition);
-        if (Mathf.Abs(angle) > 9.72973f)
+        if (Mathf.Abs(angle) > ConfigManager.ROULETTE_SECTION_ANGLE)
         {
             _currentNumberIndex += angle > 0 ? 1 : -1;
             _currentNumberIndex = _currentNumberIndex % ROULETTE_WHEEL_NUMBER_LIST.Count;

@@ -235,7 +235,7 @@ public class GuessSpinningNumberManager : BaseManager {
         base.Update();
 
         if (_isSpinningRouletteWheel) {
-            _rectTransformSpinWheel.Rotate(_spinWheelDirectionClockwise ? Vector3.back : Vector3.forward, Time.smoothDeltaTime * 100);
+            _rectTransformSpinWheel.Rotate(_spinWheelDirectionClockwise ? Vector3.back : Vector3.forward, Time.smoothDeltaTime * ConfigManager.WHEEL_SPIN_SPEED);
         }
     }
     #endregion
@@ -340,8 +340,8 @@ public class GuessSpinningNumberManager : BaseManager {
 
         _toggleSpinDirection.isOn = true; //reset spin direction toggle
 
-        _currentWheelSpinningDuration = 13f;
-        _currentBallSpinningDuration = 15f;
+        _currentWheelSpinningDuration = ConfigManager.DURATION_TIME_FOR_GUESS_NUMBERS + ConfigManager.EXTRA_WHEEL_SPIN_DURATION;
+        _currentBallSpinningDuration = ConfigManager.DURATION_TIME_FOR_GUESS_NUMBERS + ConfigManager.EXTRA_BALL_SPIN_DURATION;
     }
     #endregion
 
@@ -453,7 +453,7 @@ public class GuessSpinningNumberManager : BaseManager {
 
     #region utility
     private int GenerateMarginNumber() {
-        int marginRange = 1;
+        int marginRange = ConfigManager.MARGIN_FACTOR;
         return UnityEngine.Random.Range(-marginRange, marginRange);
     }
 
@@ -482,22 +482,22 @@ public class GuessSpinningNumberManager : BaseManager {
     }
 
     private float NormalizeAngle(float angle_) {
-        return angle_ < 0 ? 360 + angle_ : angle_;
+        return angle_ < 0 ? ConfigManager.FULL_SPIN_ANGLE + angle_ : angle_;
     }
 
     private int GetRouletteNumberIndexByAngle(float angle_) {
         float currentAngle = Mathf.Abs(angle_);
         currentAngle += 4.864865f;
-        return (int)(currentAngle / 9.72973f) % ROULETTE_WHEEL_NUMBER_LIST.Count;
+        return (int)(currentAngle / ConfigManager.ROULETTE_SECTION_ANGLE) % ROULETTE_WHEEL_NUMBER_LIST.Count;
     }
 
     private float GetSpinBallSnapOffsetAngle(float ballAngle_) {
         int nearestNumberIndex = GetRouletteNumberIndexByAngle(ballAngle_);
-        float nearestNumberAngle = nearestNumberIndex * 9.72973f;
+        float nearestNumberAngle = nearestNumberIndex * ConfigManager.ROULETTE_SECTION_ANGLE;
 
         float offsetAngle = nearestNumberAngle - ballAngle_;
-        if (Mathf.Abs(offsetAngle) > 9.72973f) {
-            offsetAngle = 360 - ballAngle_;
+        if (Mathf.Abs(offsetAngle) > ConfigManager.ROULETTE_SECTION_ANGLE) {
+            offsetAngle = ConfigManager.FULL_SPIN_ANGLE - ballAngle_;
         }
 
         return offsetAngle;
@@ -524,14 +524,14 @@ public class GuessSpinningNumberManager : BaseManager {
 
     private void SpinRouletteWheel() {
         int nearestNumberIndex = GetRouletteNumberIndexByAngle(_rectTransformSpinWheel.eulerAngles.z);
-        float nearestNumberAngle = nearestNumberIndex * 9.72973f;
+        float nearestNumberAngle = nearestNumberIndex * ConfigManager.ROULETTE_SECTION_ANGLE;
 
         float spinToAngle = nearestNumberAngle;
-        float fullAngle = 360;
+        float fullAngle = ConfigManager.FULL_SPIN_ANGLE;
 
         //maintain margin angle
         if (_spinWheelDirectionClockwise) {
-            spinToAngle = 360 - spinToAngle;
+            spinToAngle = ConfigManager.FULL_SPIN_ANGLE - spinToAngle;
         } else {
             spinToAngle = spinToAngle + fullAngle;
         }
@@ -553,9 +553,9 @@ public class GuessSpinningNumberManager : BaseManager {
         int spinToNumberIndex = GetRouletteNumberIndexFromSpinType(_currentSpinType);
         spinToNumberIndex = ApplyMargin(spinToNumberIndex, marginNumber_);
 
-        float spinToNumberAngle = spinToNumberIndex * 9.72973f;
+        float spinToNumberAngle = spinToNumberIndex * ConfigManager.ROULETTE_SECTION_ANGLE;
 
-        float totalAngle = GetNumberOfSpinRoundBySpinType(_currentSpinType) * 360;
+        float totalAngle = GetNumberOfSpinRoundBySpinType(_currentSpinType) * ConfigManager.FULL_SPIN_ANGLE;
 
         float snapOffsetAngle = GetSpinBallSnapOffsetAngle(_rectTransformSpinBall.eulerAngles.z);
 
@@ -639,13 +639,13 @@ public class GuessSpinningNumberManager : BaseManager {
             return _spinSimulator.anchoredPosition;
         }, x => {
             _spinSimulator.anchoredPosition = x;
-        }, Vector2.zero, 0.5f);
+        }, Vector2.zero, ConfigManager.SPIN_SIMULATOR_MINIMIZE_MAXIMIZE_DURATION);
 
         DOTween.To(() => {
             return _spinSimulator.sizeDelta;
         }, x => {
             _spinSimulator.sizeDelta = x;
-        }, Vector2.zero, 0.5f);
+        }, Vector2.zero, ConfigManager.SPIN_SIMULATOR_MINIMIZE_MAXIMIZE_DURATION);
     }
 
     private void MinimizeSpinSimulator() {
@@ -655,13 +655,13 @@ public class GuessSpinningNumberManager : BaseManager {
             return _spinSimulator.anchoredPosition;
         }, x => {
             _spinSimulator.anchoredPosition = x;
-        }, Vector2.zero, 0.5f);
+        }, Vector2.zero, ConfigManager.SPIN_SIMULATOR_MINIMIZE_MAXIMIZE_DURATION);
 
         DOTween.To(() => {
             return _spinSimulator.sizeDelta;
         }, x => {
             _spinSimulator.sizeDelta = x;
-        }, Vector2.zero, 0.5f);
+        }, Vector2.zero, ConfigManager.SPIN_SIMULATOR_MINIMIZE_MAXIMIZE_DURATION);
     }
 
     private void StartGuessNumbersHandler() {
@@ -695,7 +695,7 @@ public class GuessSpinningNumberManager : BaseManager {
     }
 
     private void StartCountDownGuessNumberTimer() {
-        _countDownTimer = 10;
+        _countDownTimer = ConfigManager.DURATION_TIME_FOR_GUESS_NUMBERS;
         SetCountDownTimerText(_countDownTimer.ToString());
         InvokeRepeating("CountDownGuessNumberTimer", 1, 1f); // interval duration in second
     }
@@ -713,7 +713,7 @@ public class GuessSpinningNumberManager : BaseManager {
 
         if (_countDownTimer <= 0) {
             ChangeState(GuessSpinningNumberState.StopGuessNumbers, true);
-        } else if (_countDownTimer <= 3) {
+        } else if (_countDownTimer <= ConfigManager.TIME_FOR_WARN_GUESS) {
             MonoBehaviourSingleton<GameController>.Instance.PlaySFX(SoundName.SFX_BEEP);
         }
     }
@@ -733,7 +733,7 @@ public class GuessSpinningNumberManager : BaseManager {
     private void StopGuessNumbersHandler() {
         _playTimeupSFXCounter = 0;
         CancelInvoke("PlayTimeUpSFX");
-        InvokeRepeating("PlayTimeUpSFX", 0, 0.2f);
+        InvokeRepeating("PlayTimeUpSFX", 0, ConfigManager.INTERVAL_PLAY_TIMEUP_SFX);
 
         StopCountDownGuessNumberTimer();
         MaximizeSpinSimulator();
@@ -743,7 +743,7 @@ public class GuessSpinningNumberManager : BaseManager {
 
     private void PlayTimeUpSFX() {
         _playTimeupSFXCounter++;
-        if (_playTimeupSFXCounter <= 3) {
+        if (_playTimeupSFXCounter <= ConfigManager.NUMBER_OF_PLAY_TIMEUP_SFX) {
             MonoBehaviourSingleton<GameController>.Instance.PlaySFX(SoundName.SFX_BEEP);
         } else {
             CancelInvoke("PlayTimeUpSFX");
@@ -764,7 +764,7 @@ public class GuessSpinningNumberManager : BaseManager {
         _txtResult.rectTransform.localScale = Vector3.zero;
         _txtResult.CrossFadeAlpha(1, 0, false);
 
-        Tweener tweener = _txtResult.rectTransform.DOScale(1f, _isWin ? 1 : 1.5f);
+        Tweener tweener = _txtResult.rectTransform.DOScale(1f, _isWin ? ConfigManager.SHOW_WIN_RESULT_TEXT_DURATION : ConfigManager.SHOW_LOSE_RESULT_TEXT_DURATION);
 
         if (_isWin) {
             tweener.SetEase(Ease.OutQuint);
@@ -979,7 +979,7 @@ public class GuessSpinningNumberManager : BaseManager {
                     return _numbersPickerController.RectTransform.sizeDelta;
                 }, x => {
                     _numbersPickerController.RectTransform.sizeDelta = x;
-                }, finalSize, 0.5f);
+                }, finalSize, ConfigManager.NUMBER_PICKER_SHOW_HIDE_DURATION);
             } else {
                 _numbersPickerController.RectTransform.sizeDelta = finalSize;
             }
@@ -990,7 +990,7 @@ public class GuessSpinningNumberManager : BaseManager {
                     return _numbersPickerController.RectTransform.sizeDelta;
                 }, x => {
                     _numbersPickerController.RectTransform.sizeDelta = x;
-                }, finalSize, 0.5f);
+                }, finalSize, ConfigManager.NUMBER_PICKER_SHOW_HIDE_DURATION);
             } else {
                 _numbersPickerController.RectTransform.sizeDelta = finalSize;
             }
@@ -1024,7 +1024,7 @@ public class GuessSpinningNumberManager : BaseManager {
                     return _canvasGroupCountDownTimer.alpha;
                 }, x => {
                     _canvasGroupCountDownTimer.alpha = x;
-                }, 1, 1.5f);
+                }, 1, ConfigManager.TIMER_SHOW_HIDE_DURATION);
             } else {
                 _canvasGroupCountDownTimer.alpha = 1;
             }
@@ -1034,7 +1034,7 @@ public class GuessSpinningNumberManager : BaseManager {
                     return _canvasGroupCountDownTimer.alpha;
                 }, x => {
                     _canvasGroupCountDownTimer.alpha = x;
-                }, 0, 1.5f);
+                }, 0, ConfigManager.TIMER_SHOW_HIDE_DURATION);
             } else {
                 _canvasGroupCountDownTimer.alpha = 0;
             }
@@ -1048,7 +1048,7 @@ public class GuessSpinningNumberManager : BaseManager {
                     return _canvasGroupBtnReplay.alpha;
                 }, x => {
                     _canvasGroupBtnReplay.alpha = x;
-                }, 1, 1);
+                }, 1, ConfigManager.BUTTON_SHOW_HIDE_DURATION);
             } else {
                 _canvasGroupBtnReplay.alpha = 1;
             }
@@ -1058,7 +1058,7 @@ public class GuessSpinningNumberManager : BaseManager {
                     return _canvasGroupBtnReplay.alpha;
                 }, x => {
                     _canvasGroupBtnReplay.alpha = x;
-                }, 0, 1);
+                }, 0, ConfigManager.BUTTON_SHOW_HIDE_DURATION);
             } else {
                 _canvasGroupBtnReplay.alpha = 0;
             }
@@ -1206,10 +1206,10 @@ public class GuessSpinningNumberManager : BaseManager {
         _txtSpinDirectionRandomIndicator.enabled = isRandom;
         _imgSpinDirectionIndicator.fillAmount = quarterPercentage;
 
-        float rotateAngle = quarterPercentage * 360;
+        float rotateAngle = quarterPercentage * ConfigManager.FULL_SPIN_ANGLE;
 
         if (spinDirection) {
-            rotateAngle = 360 - rotateAngle;
+            rotateAngle = ConfigManager.FULL_SPIN_ANGLE - rotateAngle;
         }
 
         _imgSpinDirectionIndicator.rectTransform.localScale = new Vector3(spinDirection ? 1 : -1, 1, 1);

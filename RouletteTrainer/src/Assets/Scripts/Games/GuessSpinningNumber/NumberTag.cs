@@ -174,7 +174,7 @@ public class NumberTag : MonoBehaviour
 		Color bgColorOff = _imgNumber.color;
 		Color txtColorOff = _txtNumber.color;
 
-		while (blinkingCount < 7)
+		while (blinkingCount < ConfigManager.NUMBER_TAG_AMOUNT_OF_BLINKING_EFFECT)
 		{
 			var isOn = blinkingCount % 2 == 0;
 
@@ -190,7 +190,7 @@ public class NumberTag : MonoBehaviour
 			}
 
 			blinkingCount++;
-			yield return new WaitForSeconds(0.2f);
+			yield return new WaitForSeconds(ConfigManager.NUMBER_TAG_BLINKING_EFFECT_INTERVAL_DURATION);
 		}
 	}
 

@@ -94,7 +94,7 @@ public class NumbersTagController : MonoBehaviour
 
 			numberTag.IsActive = true;
 			numberTag.IsInteractable = true;
-			numberTag.EmptyStringPrefix = "-";
+			numberTag.EmptyStringPrefix = ConfigManager.NUMBER_TAG_EMPTY_STRING_PREFIX;
 			_fullNumberTagList.Add(numberTag);
 		}
 	}

@@ -46,7 +46,7 @@ public class LanguageItemController : MonoBehaviour
 	public void Setup(string language_, ToggleGroup toggleGroup_, bool isSelected_, OnSelectDelegate onSelectCallback_)
 	{
 		var lang = StringLibraryManager.Instance.GetLocalization(language_);
-		if (language_ == "English")
+		if (language_ == ConfigManager.DEFAULT_LOCALIZATION_LANGUAGE)
 		{
 			lang += string.Format("({0})", StringLibraryManager.Instance.GetLocalization("default"));
 		}

@@ -68,7 +68,7 @@ public class PopupSelectLanguage : PopupBase
         var languages = StringLibraryManager.Instance.GetAllLocalizeLanguages();
         var toggleGroup = _svLanguages.content.GetComponent<ToggleGroup>();
 
-        _selectedLanguage = PlayerPrefs.GetString("localize_language", "English");
+        _selectedLanguage = PlayerPrefs.GetString(ConfigManager.PLAYER_PREFS_LANGUAGE, ConfigManager.DEFAULT_LOCALIZATION_LANGUAGE);
 
         foreach (var language in languages)
         {
@@ -115,11 +115,11 @@ public class PopupSelectLanguage : PopupBase
 	/// </summary>
 	private bool SaveAndChangeLanguage(string language_)
 	{
-		var oldLanguage = PlayerPrefs.GetString("localize_language", "English");
+		var oldLanguage = PlayerPrefs.GetString(ConfigManager.PLAYER_PREFS_LANGUAGE, ConfigManager.DEFAULT_LOCALIZATION_LANGUAGE);
 
 		if (language_ != oldLanguage)
 		{
-			PlayerPrefs.SetString("localize_language", language_);
+			PlayerPrefs.SetString(ConfigManager.PLAYER_PREFS_LANGUAGE, language_);
 			GameController.Instance.ChangeLanguage(language_);
 
 			return true;
@@ -138,7 +138,7 @@ public class PopupSelectLanguage : PopupBase
 
     private void OnResetClicked()
     {
-        _selectedLanguage = "English";
+        _selectedLanguage = ConfigManager.DEFAULT_LOCALIZATION_LANGUAGE;
 
         if (!SaveAndChangeLanguage(_selectedLanguage))
         {

@@ -130,38 +130,38 @@ public class MainMenuManager : BaseManager
 
 	public void OnOpenViewTableScene()
     {
-        GameController.Instance.AnalyticMenuSelection("ViewTableMenu");
-        GameController.Instance.OpenScene("ViewTableMenu");
+        GameController.Instance.AnalyticMenuSelection(ConfigManager.SCENE_VIEW_TABLE);
+        GameController.Instance.OpenScene(ConfigManager.SCENE_VIEW_TABLE);
     }
 
     public void OnOpenAnalysisScene()
     {
-        GameController.Instance.AnalyticMenuSelection("AnalysisMenu");
-        GameController.Instance.OpenScene("AnalysisMenu");
+        GameController.Instance.AnalyticMenuSelection(ConfigManager.SCENE_ANALYSIS);
+        GameController.Instance.OpenScene(ConfigManager.SCENE_ANALYSIS);
     }
 
     public void OnOpenPredictNumberScene()
     {
-        GameController.Instance.AnalyticMenuSelection("PredictNumberMenu");
-        GameController.Instance.OpenScene("PredictNumberMenu");
+        GameController.Instance.AnalyticMenuSelection(ConfigManager.SCENE_PREDICT_NUMBER);
+        GameController.Instance.OpenScene(ConfigManager.SCENE_PREDICT_NUMBER);
     }
 
     public void OnOpenNumberMemoryScene()
     {
-        GameController.Instance.AnalyticMenuSelection("NumberMemoryMenu");
-        GameController.Instance.OpenScene("NumberMemoryMenu");
+        GameController.Instance.AnalyticMenuSelection(ConfigManager.SCENE_NUMBER_MEMORY);
+        GameController.Instance.OpenScene(ConfigManager.SCENE_NUMBER_MEMORY);
     }
 
     public void OnOpenPayoutTrainingScene()
     {
-        GameController.Instance.AnalyticMenuSelection("PayoutTrainingMenu");
-        GameController.Instance.OpenScene("PayoutTrainingMenu");
+        GameController.Instance.AnalyticMenuSelection(ConfigManager.SCENE_PAYOUT_TRAINING);
+        GameController.Instance.OpenScene(ConfigManager.SCENE_PAYOUT_TRAINING);
     }
 
     public void OnOpenCalculatorScene()
     {
-        GameController.Instance.AnalyticMenuSelection("CalculatorMenu");
-        GameController.Instance.OpenScene("CalculatorMenu");
+        GameController.Instance.AnalyticMenuSelection(ConfigManager.SCENE_CALCULATOR);
+        GameController.Instance.OpenScene(ConfigManager.SCENE_CALCULATOR);
     }
 
     public void OnOpenSettingsPopup()

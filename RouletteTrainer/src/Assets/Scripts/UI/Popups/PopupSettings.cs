@@ -10,8 +10,8 @@ public class PopupSettings : PopupBase
 
     public override void Initialize()
     {
-        _toggleAudioSound.isOn = PlayerPrefs.GetInt("audio_sound", 1) == 1 ? false : true;
-        _txtVersion.text = StringLibraryManager.Instance.GetLocalization("app_version", "1.7.1");
+        _toggleAudioSound.isOn = PlayerPrefs.GetInt(ConfigManager.PLAYER_PREFS_AUDIO_SOUND, 1) == 1 ? false : true;
+        _txtVersion.text = StringLibraryManager.Instance.GetLocalization("app_version", ConfigManager.ANDROID_APP_VERSION);
     }
 
     public override void Clean()
@@ -40,7 +40,7 @@ public class PopupSettings : PopupBase
             GameController.Instance.PlaySFX(SoundName.SFX_TOGGLE);
         }
 
-        PlayerPrefs.SetInt("audio_sound", isOn_ ? 0 : 1);
+        PlayerPrefs.SetInt(ConfigManager.PLAYER_PREFS_AUDIO_SOUND, isOn_ ? 0 : 1);
         GameController.Instance.MuteSound(isOn_);
     }
 
