@@ -127,26 +127,26 @@ public class AnalysisManager : BaseManager
 	private void SetupPoolObjects()
 	{
 		var prefabKey = PrefabKey.CHIP;
-		var objectPoolData = MonoBehaviourSingleton<GameController>.Instance.DataManager.GetObjectPoolDataByPrefabKey(prefabKey, 30, true);
-		MonoBehaviourSingleton<GameController>.Instance.ObjectPoolManager.InsertObjectPoolData((int)prefabKey, objectPoolData);
-		MonoBehaviourSingleton<GameController>.Instance.ObjectPoolManager.SetupObjectPoolDataByID((int)prefabKey);
+		var objectPoolData = GameController.Instance.DataManager.GetObjectPoolDataByPrefabKey(prefabKey, 30, true);
+		GameController.Instance.ObjectPoolManager.InsertObjectPoolData((int)prefabKey, objectPoolData);
+		GameController.Instance.ObjectPoolManager.SetupObjectPoolDataByID((int)prefabKey);
 
 		prefabKey = PrefabKey.ROULETTE_CUTOFF;
-		objectPoolData = MonoBehaviourSingleton<GameController>.Instance.DataManager.GetObjectPoolDataByPrefabKey(prefabKey, 19, false);
-		MonoBehaviourSingleton<GameController>.Instance.ObjectPoolManager.InsertObjectPoolData((int)prefabKey, objectPoolData);
-		MonoBehaviourSingleton<GameController>.Instance.ObjectPoolManager.SetupObjectPoolDataByID((int)prefabKey);
+		objectPoolData = GameController.Instance.DataManager.GetObjectPoolDataByPrefabKey(prefabKey, 19, false);
+		GameController.Instance.ObjectPoolManager.InsertObjectPoolData((int)prefabKey, objectPoolData);
+		GameController.Instance.ObjectPoolManager.SetupObjectPoolDataByID((int)prefabKey);
 
 		prefabKey = PrefabKey.ANALYSIS_ITEM;
-		objectPoolData = MonoBehaviourSingleton<GameController>.Instance.DataManager.GetObjectPoolDataByPrefabKey(prefabKey, 5, true);
-		MonoBehaviourSingleton<GameController>.Instance.ObjectPoolManager.InsertObjectPoolData((int)prefabKey, objectPoolData);
-		MonoBehaviourSingleton<GameController>.Instance.ObjectPoolManager.SetupObjectPoolDataByID((int)prefabKey);
+		objectPoolData = GameController.Instance.DataManager.GetObjectPoolDataByPrefabKey(prefabKey, 5, true);
+		GameController.Instance.ObjectPoolManager.InsertObjectPoolData((int)prefabKey, objectPoolData);
+		GameController.Instance.ObjectPoolManager.SetupObjectPoolDataByID((int)prefabKey);
 	}
 
 	private void ClearPoolObjects()
 	{
-		MonoBehaviourSingleton<GameController>.Instance.ObjectPoolManager.RemovePooledObjectsByID((int)PrefabKey.CHIP);
-		MonoBehaviourSingleton<GameController>.Instance.ObjectPoolManager.RemovePooledObjectsByID((int)PrefabKey.ROULETTE_CUTOFF);
-		MonoBehaviourSingleton<GameController>.Instance.ObjectPoolManager.RemovePooledObjectsByID((int)PrefabKey.ANALYSIS_ITEM);
+		GameController.Instance.ObjectPoolManager.RemovePooledObjectsByID((int)PrefabKey.CHIP);
+		GameController.Instance.ObjectPoolManager.RemovePooledObjectsByID((int)PrefabKey.ROULETTE_CUTOFF);
+		GameController.Instance.ObjectPoolManager.RemovePooledObjectsByID((int)PrefabKey.ANALYSIS_ITEM);
 	}
 
 	#endregion
@@ -163,7 +163,7 @@ public class AnalysisManager : BaseManager
 			StateHandler();
 		}
 		else
-			MonoBehaviourSingleton<GameController>.Instance.LogWarning("Change NumberTrainingState failed, changing to same state.");
+			GameController.Instance.LogWarning("Change NumberTrainingState failed, changing to same state.");
 	}
 
 	private void OldStateHandler()
@@ -253,7 +253,7 @@ public class AnalysisManager : BaseManager
 			var rouletteNumber = numberList_[count - 1];
 			var index = ROULETTE_WHEEL_NUMBER_LIST.IndexOf(rouletteNumber);
 			var angle = index * ConfigManager.ROULETTE_SECTION_ANGLE + 4.864865f;
-			var newRouletteCutoffGO = MonoBehaviourSingleton<GameController>.Instance.ObjectPoolManager.GetObjectByID((int)PrefabKey.ROULETTE_CUTOFF);
+			var newRouletteCutoffGO = GameController.Instance.ObjectPoolManager.GetObjectByID((int)PrefabKey.ROULETTE_CUTOFF);
 			newRouletteCutoffGO.transform.SetParent(_rouletteWheelCutoffHolder.transform, false);
 			newRouletteCutoffGO.transform.localEulerAngles = Vector3.forward * angle;
 			var imgRouletteCutoff = newRouletteCutoffGO.GetComponent<Image>();
@@ -267,7 +267,7 @@ public class AnalysisManager : BaseManager
 	private void ClearRouletteCutoffs()
 	{
 		foreach (var item in _rouletteCutoffGameObjectList)
-			MonoBehaviourSingleton<GameController>.Instance.ObjectPoolManager.DestroyObjectByID((int)PrefabKey.ROULETTE_CUTOFF, item);
+			GameController.Instance.ObjectPoolManager.DestroyObjectByID((int)PrefabKey.ROULETTE_CUTOFF, item);
 
 		_rouletteCutoffGameObjectList.Clear();
 	}
@@ -353,7 +353,7 @@ public class AnalysisManager : BaseManager
 		var totalProfitChances = 0.0f;
 
 		foreach (var analysisResult in _analysisResultDataList) {
-			var newAnalysisItemGO = MonoBehaviourSingleton<GameController>.Instance.ObjectPoolManager.GetObjectByID((int)PrefabKey.ANALYSIS_ITEM);
+			var newAnalysisItemGO = GameController.Instance.ObjectPoolManager.GetObjectByID((int)PrefabKey.ANALYSIS_ITEM);
 			newAnalysisItemGO.transform.SetParent(_analysisItemsHolder.transform, false);
 			var analysisItemCtrl = newAnalysisItemGO.GetComponent<AnalysisItemController>();
 			analysisItemCtrl.SetAnalysisResultData(analysisResult);
@@ -401,7 +401,7 @@ public class AnalysisManager : BaseManager
 	private void ClearAnalysisItems()
 	{
 		foreach (var item in _analysisItemControllerList)
-			MonoBehaviourSingleton<GameController>.Instance.ObjectPoolManager.DestroyObjectByID((int)PrefabKey.ANALYSIS_ITEM, item.gameObject);
+			GameController.Instance.ObjectPoolManager.DestroyObjectByID((int)PrefabKey.ANALYSIS_ITEM, item.gameObject);
 			
 		_analysisItemControllerList.Clear();
 	}
@@ -412,54 +412,54 @@ public class AnalysisManager : BaseManager
 	private void OnBet(BetSlotController betSlotCtrl_)
 	{
 		_betTableController.PlaceBet(betSlotCtrl_, 1.0f);
-		MonoBehaviourSingleton<GameController>.Instance.PlaySFX(SoundName.SFS_PLACE_CHIP);
+		GameController.Instance.PlaySFX(SoundName.SFS_PLACE_CHIP);
 	}
 
 	private void OnAnalysis()
 	{
 		ChangeState(AnalysisState.Analysis, true);
-		MonoBehaviourSingleton<GameController>.Instance.PlaySFX(SoundName.SFX_SOLID_BUTTON_CLICK);
+		GameController.Instance.PlaySFX(SoundName.SFX_SOLID_BUTTON_CLICK);
 	}
 
 	private void OnUndoBet()
 	{
 		_betTableController.UndoBet();
-		MonoBehaviourSingleton<GameController>.Instance.PlaySFX(SoundName.SFX_SOLID_BUTTON_CLICK);
+		GameController.Instance.PlaySFX(SoundName.SFX_SOLID_BUTTON_CLICK);
 	}
 
 	private void OnClearBets()
 	{
 		_betTableController.RemoveAllBets();
 		_totalBets = 0;
-		MonoBehaviourSingleton<GameController>.Instance.PlaySFX(SoundName.SFX_SOLID_BUTTON_CLICK);
+		GameController.Instance.PlaySFX(SoundName.SFX_SOLID_BUTTON_CLICK);
 	}
 
 	private void OnSortAnalysisByNumbers(bool isOn_)
 	{
 		SetFlipSortAnalysisByNumbers(isOn_);
 		StartCoroutine(SortAnalysisBoard(AnalysisBoardSortType.ByNumbers, isOn_));
-		MonoBehaviourSingleton<GameController>.Instance.PlaySFX(SoundName.SFX_SOLID_BUTTON_CLICK);
+		GameController.Instance.PlaySFX(SoundName.SFX_SOLID_BUTTON_CLICK);
 	}
 
 	private void OnSortAnalysisByPayout(bool isOn_)
 	{
 		SetFlipSortAnalysisByPayout(isOn_);
 		StartCoroutine(SortAnalysisBoard(AnalysisBoardSortType.ByPayout, isOn_));
-		MonoBehaviourSingleton<GameController>.Instance.PlaySFX(SoundName.SFX_SOLID_BUTTON_CLICK);
+		GameController.Instance.PlaySFX(SoundName.SFX_SOLID_BUTTON_CLICK);
 	}
 
 	private void OnSortAnalysisByChances(bool isOn_)
 	{
 		SetFlipSortAnalysisByChances(isOn_);
 		StartCoroutine(SortAnalysisBoard(AnalysisBoardSortType.ByChances, isOn_));
-		MonoBehaviourSingleton<GameController>.Instance.PlaySFX(SoundName.SFX_SOLID_BUTTON_CLICK);
+		GameController.Instance.PlaySFX(SoundName.SFX_SOLID_BUTTON_CLICK);
 	}
 
 	private void OnSortAnalysisByNetPayout(bool isOn_)
 	{
 		SetFlipSortAnalysisByNetPayout(isOn_);
 		StartCoroutine(SortAnalysisBoard(AnalysisBoardSortType.ByNetPayout, isOn_));
-		MonoBehaviourSingleton<GameController>.Instance.PlaySFX(SoundName.SFX_SOLID_BUTTON_CLICK);
+		GameController.Instance.PlaySFX(SoundName.SFX_SOLID_BUTTON_CLICK);
 	}
 
 	#endregion

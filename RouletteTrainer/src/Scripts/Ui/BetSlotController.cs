@@ -39,13 +39,13 @@ public class BetSlotController : MonoBehaviour
 
 	private void Start()
 	{
-		if (!MonoBehaviourSingleton<GameController>.Instance.DataManager.BetDataDict.ContainsKey(betType)) {
+		if (!GameController.Instance.DataManager.BetDataDict.ContainsKey(betType)) {
 			this.enabled = false;
-			MonoBehaviourSingleton<GameController>.Instance.LogError("{0} not found in betDataDict", betType);
+			GameController.Instance.LogError("{0} not found in betDataDict", betType);
 			return;
 		}
 
-		_betData = MonoBehaviourSingleton<GameController>.Instance.DataManager.BetDataDict[betType];
+		_betData = GameController.Instance.DataManager.BetDataDict[betType];
 	}
 
 	public void Setup(OnBetDelegate onBetCallback_, Transform chipHolder_)
@@ -91,7 +91,7 @@ public class BetSlotController : MonoBehaviour
 
 	private ChipController CreateChip(float value_)
 	{
-		var goChip = MonoBehaviourSingleton<GameController>.Instance.ObjectPoolManager.GetObjectByID((int)PrefabKey.CHIP);
+		var goChip = GameController.Instance.ObjectPoolManager.GetObjectByID((int)PrefabKey.CHIP);
 		goChip.transform.SetParent(_trChipHolder, false);
 		goChip.transform.position = transform.position;
 		var chipCtrl = goChip.GetComponent<ChipController>();

@@ -31,7 +31,7 @@ public class ChipController : MonoBehaviour
 
     public void Remove()
     {
-        ObjectPoolManager poolManager = MonoBehaviourSingleton<GameController>.Instance.ObjectPoolManager;
+        ObjectPoolManager poolManager = GameController.Instance.ObjectPoolManager;
         poolManager.DestroyObjectByID ((int)PrefabKey.CHIP, gameObject);
     }
 }

@@ -373,7 +373,7 @@ public class GuessSpinningNumberManager : BaseManager {
 
             StateHandler();
         } else {
-            MonoBehaviourSingleton<GameController>.Instance.LogWarning("Change GuessSpinningNumberState failed, changing to same state.");
+            GameController.Instance.LogWarning("Change GuessSpinningNumberState failed, changing to same state.");
         }
     }
 
@@ -546,7 +546,7 @@ public class GuessSpinningNumberManager : BaseManager {
             .OnStart(OnRouletteWheelStartSpinning)
             .OnComplete(OnRouletteWheelSpinned);
 
-        MonoBehaviourSingleton<GameController>.Instance.PlaySFXLoop(SoundName.SFX_WHEEL_SPINNING, _currentWheelSpinningDuration * 0.9f);
+        GameController.Instance.PlaySFXLoop(SoundName.SFX_WHEEL_SPINNING, _currentWheelSpinningDuration * 0.9f);
     }
 
     private void SpinRouletteBall(int marginNumber_) {
@@ -575,7 +575,7 @@ public class GuessSpinningNumberManager : BaseManager {
             .OnComplete(OnRouletteBallSpinned);
 
         float soundPitch = GetBallSpinPitchBySpinType(_currentSpinType);
-        MonoBehaviourSingleton<GameController>.Instance.PlaySFXFade(SoundName.SFX_BALL_SPINNING, _currentBallSpinningDuration, 1f, 0.1f, soundPitch, soundPitch - 0.2f);
+        GameController.Instance.PlaySFXFade(SoundName.SFX_BALL_SPINNING, _currentBallSpinningDuration, 1f, 0.1f, soundPitch, soundPitch - 0.2f);
     }
 
     private int GetNumberOfSpinRoundBySpinType(GuessSpinningNumberSpinType spinType_) {
@@ -709,12 +709,12 @@ public class GuessSpinningNumberManager : BaseManager {
     private void CountDownGuessNumberTimer() {
         _countDownTimer -= 1;
         SetCountDownTimerText(_countDownTimer.ToString());
-        MonoBehaviourSingleton<GameController>.Instance.PlaySFX(SoundName.SFX_TIMER_COUNTING);
+        GameController.Instance.PlaySFX(SoundName.SFX_TIMER_COUNTING);
 
         if (_countDownTimer <= 0) {
             ChangeState(GuessSpinningNumberState.StopGuessNumbers, true);
         } else if (_countDownTimer <= ConfigManager.TIME_FOR_WARN_GUESS) {
-            MonoBehaviourSingleton<GameController>.Instance.PlaySFX(SoundName.SFX_BEEP);
+            GameController.Instance.PlaySFX(SoundName.SFX_BEEP);
         }
     }
 
@@ -724,9 +724,9 @@ public class GuessSpinningNumberManager : BaseManager {
         if (_numbersTagController.SetNumber(number_, numberTextColor, numberBackgroundColor)) {
             _numbersPickerController.SetNumberActiveStatus(number_, false);
 
-            MonoBehaviourSingleton<GameController>.Instance.LogNormal("Picked number {0}", number_);
+            GameController.Instance.LogNormal("Picked number {0}", number_);
         } else {
-            MonoBehaviourSingleton<GameController>.Instance.LogWarning("No more number tag available");
+            GameController.Instance.LogWarning("No more number tag available");
         }
     }
 
@@ -744,7 +744,7 @@ public class GuessSpinningNumberManager : BaseManager {
     private void PlayTimeUpSFX() {
         _playTimeupSFXCounter++;
         if (_playTimeupSFXCounter <= ConfigManager.NUMBER_OF_PLAY_TIMEUP_SFX) {
-            MonoBehaviourSingleton<GameController>.Instance.PlaySFX(SoundName.SFX_BEEP);
+            GameController.Instance.PlaySFX(SoundName.SFX_BEEP);
         } else {
             CancelInvoke("PlayTimeUpSFX");
             _playTimeupSFXCounter = 0;
@@ -787,12 +787,12 @@ public class GuessSpinningNumberManager : BaseManager {
 
             UpdateDifficultySelectionStatusView();
 
-            MonoBehaviourSingleton<GameController>.Instance.PlaySFX(SoundName.SFX_SOLID_BUTTON_CLICK);
+            GameController.Instance.PlaySFX(SoundName.SFX_SOLID_BUTTON_CLICK);
         }
     }
 
     public void OnProceedDifficultySelection() {
-        MonoBehaviourSingleton<GameController>.Instance.PlaySFX(SoundName.SFX_SOFT_BUTTON_CLICK);
+        GameController.Instance.PlaySFX(SoundName.SFX_SOFT_BUTTON_CLICK);
         ChangeState(GuessSpinningNumberState.SelectSpin, true);
     }
 
@@ -805,14 +805,14 @@ public class GuessSpinningNumberManager : BaseManager {
 
             UpdateSpinSelectionStatusView();
 
-            MonoBehaviourSingleton<GameController>.Instance.PlaySFX(SoundName.SFX_SOLID_BUTTON_CLICK);
+            GameController.Instance.PlaySFX(SoundName.SFX_SOLID_BUTTON_CLICK);
 
             UpdateSpinDirectionIndicatorView();
         }
     }
 
     public void OnProceedSpinTypeSelection() {
-        MonoBehaviourSingleton<GameController>.Instance.PlaySFX(SoundName.SFX_SOFT_BUTTON_CLICK);
+        GameController.Instance.PlaySFX(SoundName.SFX_SOFT_BUTTON_CLICK);
         ChangeState(GuessSpinningNumberState.SpinSimulation, true);
     }
 
@@ -826,7 +826,7 @@ public class GuessSpinningNumberManager : BaseManager {
         _spinBallDirectionClockwise = isOn_;
         _spinWheelDirectionClockwise = !isOn_;
 
-        MonoBehaviourSingleton<GameController>.Instance.PlaySFX(SoundName.SFX_SOLID_BUTTON_CLICK);
+        GameController.Instance.PlaySFX(SoundName.SFX_SOLID_BUTTON_CLICK);
 
         UpdateSpinDirectionIndicatorView();
     }
@@ -836,7 +836,7 @@ public class GuessSpinningNumberManager : BaseManager {
             _currentSpinType = _spinType;
             if (_currentSpinType == GuessSpinningNumberSpinType.Random) {
                 _currentSpinType = (GuessSpinningNumberSpinType)UnityEngine.Random.Range(1, Enum.GetValues(typeof(GuessSpinningNumberSpinType)).Length); //first enum is random
-                MonoBehaviourSingleton<GameController>.Instance.LogNormal("Random spin type: {0}", _currentSpinType);
+                GameController.Instance.LogNormal("Random spin type: {0}", _currentSpinType);
             }
 
             if (!isLockBall) {
@@ -852,7 +852,7 @@ public class GuessSpinningNumberManager : BaseManager {
                 _isSpinningRouletteWheel = true;
                 _isRouletteWheelSpinning = true;
 
-                MonoBehaviourSingleton<GameController>.Instance.PlaySFXLoop(SoundName.SFX_WHEEL_SPINNING);
+                GameController.Instance.PlaySFXLoop(SoundName.SFX_WHEEL_SPINNING);
             }
         }
     }
@@ -868,7 +868,7 @@ public class GuessSpinningNumberManager : BaseManager {
             int marginNumber = GenerateMarginNumber();
 
             _currentResultNumber = CalculateResult(marginNumber);
-            MonoBehaviourSingleton<GameController>.Instance.LogWarning("Spin result: {0}", _currentResultNumber);
+            GameController.Instance.LogWarning("Spin result: {0}", _currentResultNumber);
 
             SpinRouletteBall(marginNumber);
 
@@ -889,7 +889,7 @@ public class GuessSpinningNumberManager : BaseManager {
 
     private void OnRouletteWheelSpinned() {
         _isRouletteWheelSpinning = false;
-        MonoBehaviourSingleton<GameController>.Instance.StopSFXLoop();
+        GameController.Instance.StopSFXLoop();
     }
 
     private void OnRouletteBallStartSpinning() {
@@ -898,32 +898,32 @@ public class GuessSpinningNumberManager : BaseManager {
 
     private void OnRouletteBallSpinned() {
         _isRouletteBallSpinning = false;
-        MonoBehaviourSingleton<GameController>.Instance.StopSFXFade();
+        GameController.Instance.StopSFXFade();
 
         ChangeState(GuessSpinningNumberState.ShowResult);
     }
 
     private void OnNumberRemoved(int number_) {
         _numbersPickerController.SetNumberActiveStatus(number_, true);
-        MonoBehaviourSingleton<GameController>.Instance.LogNormal("Removed number {0}", number_);
+        GameController.Instance.LogNormal("Removed number {0}", number_);
 
-        MonoBehaviourSingleton<GameController>.Instance.PlaySFX(SoundName.SFX_SOFT_BUTTON_CLICK);
+        GameController.Instance.PlaySFX(SoundName.SFX_SOFT_BUTTON_CLICK);
     }
 
     private void OnNumberPicked(int number_) {
         SetNumberToNumberTag(number_);
 
-        MonoBehaviourSingleton<GameController>.Instance.PlaySFX(SoundName.SFX_SOLID_BUTTON_CLICK);
+        GameController.Instance.PlaySFX(SoundName.SFX_SOLID_BUTTON_CLICK);
     }
 
     private void OnReplay() {
         ChangeState(GuessSpinningNumberState.SpinSimulation, true);
-        MonoBehaviourSingleton<GameController>.Instance.PlaySFX(SoundName.SFX_SOLID_BUTTON_CLICK);
+        GameController.Instance.PlaySFX(SoundName.SFX_SOLID_BUTTON_CLICK);
     }
 
     private void OnRepickOptions() {
         ChangeState(GuessSpinningNumberState.SelectDifficulty, true);
-        MonoBehaviourSingleton<GameController>.Instance.PlaySFX(SoundName.SFX_SOLID_BUTTON_CLICK);
+        GameController.Instance.PlaySFX(SoundName.SFX_SOLID_BUTTON_CLICK);
 
         ClearAllNavigationPage();
     }
@@ -935,8 +935,8 @@ public class GuessSpinningNumberManager : BaseManager {
         _txtResult.CrossFadeAlpha(0, 3, false);
         _psWinningEffect.Play();
 
-        MonoBehaviourSingleton<GameController>.Instance.PlaySFX(SoundName.SFX_WIN_FIRE_CREACKERS);
-        MonoBehaviourSingleton<GameController>.Instance.PlaySFX(SoundName.SFX_WIN);
+        GameController.Instance.PlaySFX(SoundName.SFX_WIN_FIRE_CREACKERS);
+        GameController.Instance.PlaySFX(SoundName.SFX_WIN);
     }
 
     private void OnLoseResultCompleted() {
@@ -945,7 +945,7 @@ public class GuessSpinningNumberManager : BaseManager {
 
         _txtResult.CrossFadeAlpha(0, 3, false);
 
-        MonoBehaviourSingleton<GameController>.Instance.PlaySFX(SoundName.SFX_LOSE);
+        GameController.Instance.PlaySFX(SoundName.SFX_LOSE);
     }
     #endregion
 
