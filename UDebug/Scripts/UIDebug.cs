@@ -51,7 +51,7 @@ namespace UDebug
                         typeof(CanvasScaler),
                         typeof(GraphicRaycaster));
 
-                    _instance = uiDebugRootGO.gameObject.AddComponent<UIDebug>();
+                    _instance = uiDebugRootGO.AddComponent<UIDebug>();
 
                     // This makes UIDebug persist between scenes .. however it also means
                     // that all static variables of this class act as persistent globals,
@@ -178,7 +178,7 @@ namespace UDebug
         {
             if (IsActive && _isSetupDone)
             {
-                if (_textQueueList.Count > 0 || _textQueueList.Count > 0)
+                if (_tagQueueList.Count > 0 || _textQueueList.Count > 0)
                 {
                     // Not use async method such as IEnumerator, because the frame rate drops whenever we use threads.
                     if (IsRequireCreateNewText())
@@ -645,26 +645,26 @@ namespace UDebug
         /// <returns>IEnumerator</returns>
         private IEnumerator SetupHorizontalScrollbars(RectTransform parent_)
         {
-            GameObject scrollbarVerticalGO = new GameObject("Scrollbar - Horizontal", typeof(RectTransform), typeof(Image), typeof(Scrollbar));
-            RectTransform scrollbarVerticalRT = scrollbarVerticalGO.GetComponent<RectTransform>();
-            scrollbarVerticalRT.SetParent(parent_, false);
-            scrollbarVerticalRT.anchorMin = Vector2.zero;
-            scrollbarVerticalRT.anchorMax = Vector2.zero;
-            scrollbarVerticalRT.anchoredPosition = Vector2.zero;
-            scrollbarVerticalRT.pivot = Vector2.zero;
-            scrollbarVerticalRT.sizeDelta = new Vector2(((RectTransform)transform).sizeDelta.x - (TOGGLE_AND_BUTTON_SIZE), 10.0f);
-            Image scrollbarVerticalImage = scrollbarVerticalGO.GetComponent<Image>();
-            scrollbarVerticalImage.sprite = Resources.Load<Sprite>(BLANK_SPRITE_PATH);
-            scrollbarVerticalImage.color = Color.black;
-            scrollbarVerticalImage.type = Image.Type.Sliced;
-            scrollbarVerticalImage.fillCenter = true;
-            Scrollbar scrollbarVertical = scrollbarVerticalGO.GetComponent<Scrollbar>();
-            scrollbarVertical.interactable = true;
-            scrollbarVertical.transition = Selectable.Transition.None;
-            scrollbarVertical.direction = Scrollbar.Direction.LeftToRight;
-            scrollbarVertical.size = 1.0f;
-            yield return StartCoroutine("SetupScrollbarSlidingArea", scrollbarVerticalRT);
-            scrollbarVertical.handleRect = (RectTransform)scrollbarVerticalRT.Find("Sliding Area/Handle");
+            GameObject scrollbarHorizontalGO = new GameObject("Scrollbar - Horizontal", typeof(RectTransform), typeof(Image), typeof(Scrollbar));
+            RectTransform scrollbarHorizontalRT = scrollbarHorizontalGO.GetComponent<RectTransform>();
+            scrollbarHorizontalRT.SetParent(parent_, false);
+            scrollbarHorizontalRT.anchorMin = Vector2.zero;
+            scrollbarHorizontalRT.anchorMax = Vector2.zero;
+            scrollbarHorizontalRT.anchoredPosition = Vector2.zero;
+            scrollbarHorizontalRT.pivot = Vector2.zero;
+            scrollbarHorizontalRT.sizeDelta = new Vector2(((RectTransform)transform).sizeDelta.x - (TOGGLE_AND_BUTTON_SIZE), 10.0f);
+            Image scrollbarHorizontalImage = scrollbarHorizontalGO.GetComponent<Image>();
+            scrollbarHorizontalImage.sprite = Resources.Load<Sprite>(BLANK_SPRITE_PATH);
+            scrollbarHorizontalImage.color = Color.black;
+            scrollbarHorizontalImage.type = Image.Type.Sliced;
+            scrollbarHorizontalImage.fillCenter = true;
+            Scrollbar scrollbarHorizontal = scrollbarHorizontalGO.GetComponent<Scrollbar>();
+            scrollbarHorizontal.interactable = true;
+            scrollbarHorizontal.transition = Selectable.Transition.None;
+            scrollbarHorizontal.direction = Scrollbar.Direction.LeftToRight;
+            scrollbarHorizontal.size = 1.0f;
+            yield return StartCoroutine("SetupScrollbarSlidingArea", scrollbarHorizontalRT);
+            scrollbarHorizontal.handleRect = (RectTransform)scrollbarHorizontalRT.Find("Sliding Area/Handle");
 
             
         }
