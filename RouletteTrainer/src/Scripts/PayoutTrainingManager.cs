@@ -264,7 +264,7 @@ public class PayoutTrainingManager : BaseManager
 
 		ResetPayoutQuantityQuestionDict();
 		ClearAllPayoutTagQuantityText();
-		ResetPlayerAsnwerInputFieldText();
+		ResetPlayerAnswerInputFieldText();
 
 		SetQuestionText(StringLibraryManager.Instance.GetLocalization("payoutTraining_questionTitle"));
 		SetAnswerText(string.Empty);
@@ -465,7 +465,7 @@ public class PayoutTrainingManager : BaseManager
 		}
 	}
 
-	private void ResetPlayerAsnwerInputFieldText()
+	private void ResetPlayerAnswerInputFieldText()
 	{
 		_inputFieldPlayerAnswer.text = string.Empty;
 	}

@@ -227,28 +227,28 @@ public class CalculatorManager : BaseManager
 
     private void SetupMinusButtons()
     {
-        Button _btnMinus;
+        Button btnMinus;
         BetType betType;
 
         betType = BetType.Straight;
-        _btnMinus = CreateMinusButton(betType);
-        _currentMinusButtonDict.Add(betType, _btnMinus);
+        btnMinus = CreateMinusButton(betType);
+        _currentMinusButtonDict.Add(betType, btnMinus);
 
         betType = BetType.Split;
-        _btnMinus = CreateMinusButton(betType);
-        _currentMinusButtonDict.Add(betType, _btnMinus);
+        btnMinus = CreateMinusButton(betType);
+        _currentMinusButtonDict.Add(betType, btnMinus);
 
         betType = BetType.Street;
-        _btnMinus = CreateMinusButton(betType);
-        _currentMinusButtonDict.Add(betType, _btnMinus);
+        btnMinus = CreateMinusButton(betType);
+        _currentMinusButtonDict.Add(betType, btnMinus);
 
         betType = BetType.Corner;
-        _btnMinus = CreateMinusButton(betType);
-        _currentMinusButtonDict.Add(betType, _btnMinus);
+        btnMinus = CreateMinusButton(betType);
+        _currentMinusButtonDict.Add(betType, btnMinus);
 
         betType = BetType.Line;
-        _btnMinus = CreateMinusButton(betType);
-        _currentMinusButtonDict.Add(betType, _btnMinus);
+        btnMinus = CreateMinusButton(betType);
+        _currentMinusButtonDict.Add(betType, btnMinus);
     }
 
     private Button CreateMinusButton(BetType payoutTier_)

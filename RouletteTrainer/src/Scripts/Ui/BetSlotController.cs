@@ -67,7 +67,7 @@ public class BetSlotController : MonoBehaviour
 			return;
 
 		if (_chipCtrl == null)
-			_chipCtrl = CreateChip((int)TotalBet);
+			_chipCtrl = CreateChip(TotalBet);
 		else
 			_chipCtrl.Quantity = (int)TotalBet;
 	}

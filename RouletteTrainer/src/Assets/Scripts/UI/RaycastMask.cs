@@ -21,7 +21,7 @@ public class RaycastMask : MonoBehaviour, ICanvasRaycastFilter
         _sprite = _image.sprite;
         RectTransform t = (RectTransform)transform;
         Vector2 localPoint;
-        RectTransformUtility.ScreenPointToLocalPointInRectangle((RectTransform)this.transform, sp, eventCamera, out localPoint);
+        RectTransformUtility.ScreenPointToLocalPointInRectangle(t, sp, eventCamera, out localPoint);
         Vector2 pivotPoint = new Vector2(localPoint.x + t.pivot.x * t.rect.width, localPoint.y + t.pivot.y * t.rect.height);
         Rect spriteRect = _sprite.textureRect;
         Rect rectT = t.rect;

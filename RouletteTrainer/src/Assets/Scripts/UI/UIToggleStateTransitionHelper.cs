@@ -9,7 +9,7 @@ public class UIToggleStateTransitionHelper : UIStateTransitionHelper
 
     private bool _isOn;
 
-    protected virtual void Awake()
+    protected override void Awake()
     {
         base.Awake();
         if (_target == null)

@@ -296,7 +296,7 @@ public class ViewWheelTableManager : BaseManager
 
         Image imgPoint = point.GetComponent<Image>();
         imgPoint.rectTransform.sizeDelta = Vector2.one * size_;
-        imgPoint.rectTransform.localPosition = (Vector2)pos_;
+        imgPoint.rectTransform.localPosition = pos_;
     }
     #endregion
 

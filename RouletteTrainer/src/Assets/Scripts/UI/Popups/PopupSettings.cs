@@ -10,7 +10,7 @@ public class PopupSettings : PopupBase
 
     public override void Initialize()
     {
-        _toggleAudioSound.isOn = PlayerPrefs.GetInt(ConfigManager.PLAYER_PREFS_AUDIO_SOUND, 1) == 1 ? false : true;
+        _toggleAudioSound.isOn = PlayerPrefs.GetInt(ConfigManager.PLAYER_PREFS_AUDIO_SOUND, 1) != 1;
         _txtVersion.text = StringLibraryManager.Instance.GetLocalization("app_version", ConfigManager.ANDROID_APP_VERSION);
     }
 
