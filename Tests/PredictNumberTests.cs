@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
@@ -141,6 +142,35 @@ public class PredictNumberTests
             Assert.Single(run.Find("numbersTag").GetComponentsInChildren<NumberTag>());
             // The lose round dimmed the picked and the empty tags; a new round shows them all again
             Assert.All(run.Find("numbersTag").GetComponentsInChildren<Text>(true), text_ => Assert.Equal(1f, text_.canvasRenderer.GetAlpha()));
+        }
+    }
+
+    [Fact]
+    public void TheBallLandsAPocketEitherSideOfItsSpinTypeOrOnIt()
+    {
+        using (GameRun run = Open("btnPredictNumber"))
+        {
+            run.Run("click btnProceedDifficultySelection", "click btnProceedSpinTypeSelection");
+            HashSet<int> pockets = new HashSet<int>();
+            for (int i = 0; i < 6; i++)
+            {
+                run.Run("down wheel", "wait 1", "up wheel", "wait 17");
+                // A quarter spin clockwise from pocket 0 goes nine pockets round
+                pockets.Add(Mathf.RoundToInt(Mathf.Repeat(-run.Find("ball").transform.eulerAngles.z, 360) / POCKET_ANGLE));
+                run.Run("click btnReplay");
+            }
+            Assert.Equal(new[] { 8, 9, 10 }, pockets.OrderBy(pocket_ => pocket_));
+        }
+    }
+
+    [Fact]
+    public void AnUnlockedBallStartsWhereTheMousePressesTheWheel()
+    {
+        using (GameRun run = Open("btnPredictNumber"))
+        {
+            Object.FindObjectOfType<GuessSpinningNumberManager>().isLockBall = false;
+            run.Run("click btnProceedDifficultySelection", "click btnProceedSpinTypeSelection", "down wheel 568 420");
+            Assert.Equal(90f, run.Find("ball").transform.eulerAngles.z, 1);
         }
     }
 

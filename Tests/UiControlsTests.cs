@@ -148,6 +148,15 @@ public class UiControlsTests
             toggle.interactable = true;
             run.Run("wait 0");
             Assert.Equal(Color.white, toggleImage.color);
+            // Enabled while on and not interactable, it shows disabled, and on once interactable
+            toggle.gameObject.SetActive(false);
+            toggle.isOn = true;
+            toggle.interactable = false;
+            toggle.gameObject.SetActive(true);
+            Assert.Equal(Color.gray, toggleImage.color);
+            toggle.interactable = true;
+            run.Run("wait 0");
+            Assert.Equal(Color.red, toggleImage.color);
         }
     }
 

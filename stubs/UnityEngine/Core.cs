@@ -41,11 +41,6 @@ namespace UnityEngine
             return _keysUp.Contains(key_);
         }
 
-        public static Touch GetTouch(int index_)
-        {
-            return new Touch((Vector2)mousePosition);
-        }
-
         internal static void QueueKeyUp(KeyCode key_)
         {
             _pendingKeysUp.Add(key_);
@@ -73,19 +68,6 @@ namespace UnityEngine
             _keysUp.Clear();
             mousePosition = Vector3.zero;
         }
-    }
-
-    /// <summary>
-    /// A finger on the screen.
-    /// </summary>
-    public struct Touch
-    {
-        public Touch(Vector2 position_)
-        {
-            position = position_;
-        }
-
-        public Vector2 position { get; private set; }
     }
 
     /// <summary>

@@ -27,12 +27,16 @@ public class UIToggleStateTransitionHelper : UIStateTransitionHelper
         if (_targetToggle.isOn)
         {
             _currentColor = _pressedColor;
+            _currentShadowOutlineColor = _pressedShadowOutlineColor;
+            if (!_isInteractable)
+            {
+                return;
+            }
             UpdateGraphicsColor(_currentColor);
             if (!_hasShadowOutline)
             {
                 return;
             }
-            _currentShadowOutlineColor = _pressedShadowOutlineColor;
             UpdateShadowOutlineColor(_currentShadowOutlineColor);
         }
     }

@@ -454,7 +454,7 @@ public class GuessSpinningNumberManager : BaseManager {
     #region utility
     private int GenerateMarginNumber() {
         int marginRange = ConfigManager.MARGIN_FACTOR;
-        return UnityEngine.Random.Range(-marginRange, marginRange);
+        return UnityEngine.Random.Range(-marginRange, marginRange + 1);
     }
 
     private int GetRouletteNumberIndexFromSpinType(GuessSpinningNumberSpinType spinType_) {
@@ -841,7 +841,7 @@ public class GuessSpinningNumberManager : BaseManager {
 
             if (!isLockBall) {
                 //only update position when unlocked ball
-                Vector2 pointerPosition = Input.GetTouch(0).position;
+                Vector2 pointerPosition = ((PointerEventData)evtData_).position;
                 UpdateRouletteBallPosition(pointerPosition);
             } else {
                 ResetRouletteBallPosition();
@@ -878,7 +878,7 @@ public class GuessSpinningNumberManager : BaseManager {
 
     public void OnRouletteBallMove(BaseEventData evtData_) {
         if (_state == GuessSpinningNumberState.SpinSimulation && !isLockBall && !_isRouletteBallSpinning) {
-            Vector2 pointerPosition = Input.GetTouch(0).position;
+            Vector2 pointerPosition = ((PointerEventData)evtData_).position;
             UpdateRouletteBallPosition(pointerPosition);
         }
     }

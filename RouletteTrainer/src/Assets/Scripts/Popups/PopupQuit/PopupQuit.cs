@@ -44,7 +44,6 @@ public class PopupQuit : PopupBase
 
 	private void OnQuit()
 	{
-		GameController.Instance.PlaySFX(SoundName.SFX_SOLID_BUTTON_CLICK);
 		GameController.Instance.QuitGame();
 	}
 	#endregion
